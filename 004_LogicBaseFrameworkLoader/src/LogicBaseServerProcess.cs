@@ -1,0 +1,34 @@
+namespace LogicBase.Framework.Loader
+{
+	using Microsoft.Win32;
+
+    public class LogicBaseServerProcess
+    {
+        #region Fields (2) 
+
+        public static readonly string ServerNameRegKey = @"SOFTWARE\GarreNia.com\LogicBase Server Extensions\ServerName";
+        private static string serverName;
+
+        #endregion Fields 
+
+        #region Properties (1) 
+
+        /// <summary>
+        /// Gets the name of the server.
+        /// </summary>
+        /// <value>The name of the server.</value>
+        public static string ServerName
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(serverName))
+                {
+                    serverName = (string)Registry.LocalMachine.GetValue(ServerNameRegKey, "LogicBase 2006 Server Extensions");
+                }
+                return serverName;
+            }
+        }
+
+        #endregion Properties 
+  }   
+}
