@@ -30,12 +30,12 @@ namespace Generated.Gerencia_Mudanca_Grids {
 			// The CustomToString check is looked up on the runtime type with inherit set to true,
 			// so a subclass keeps this text form even without its own attribute; if the attribute
 			// is removed, the record falls back to the default type name.
-			if (myType.GetCustomAttributes(typeof(Attributes::CustomToString), true).Length > 0) {
+			if (myType.GetCustomAttributes(typeof(Attributes::CustomToStringAttribute), true).Length > 0) {
 					string result =  "Type: " + myType.Name;
 					// GetProperties gives no guaranteed order, so the listed fields may not follow
 					// declaration order; callers should not parse this text by position.
 					foreach (System.Reflection.PropertyInfo info in myType.GetProperties()) {
-						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToString), true).Length > 0) {
+						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToStringAttribute), true).Length > 0) {
 							// Only properties marked IncludeInToString are written, each on its
 							// own line as "Name: value". A null string prints as an empty value
 							// after the colon, so "Titulo: " means the title is unset.
@@ -156,10 +156,10 @@ namespace Generated.Gerencia_Mudanca_Grids {
 		
 			public override string ToString() {
 			Type myType = this.GetType();
-			if (myType.GetCustomAttributes(typeof(Attributes::CustomToString), true).Length > 0) {
+			if (myType.GetCustomAttributes(typeof(Attributes::CustomToStringAttribute), true).Length > 0) {
 					string result =  "Type: " + myType.Name;
 					foreach (System.Reflection.PropertyInfo info in myType.GetProperties()) {
-						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToString), true).Length > 0) {
+						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToStringAttribute), true).Length > 0) {
 							result = result + Environment.NewLine + info.Name + ": " + info.GetValue(this, null);
 						}
 					}
@@ -257,10 +257,10 @@ namespace Generated.Gerencia_Mudanca_Grids {
 		
 			public override string ToString() {
 			Type myType = this.GetType();
-			if (myType.GetCustomAttributes(typeof(Attributes::CustomToString), true).Length > 0) {
+			if (myType.GetCustomAttributes(typeof(Attributes::CustomToStringAttribute), true).Length > 0) {
 					string result =  "Type: " + myType.Name;
 					foreach (System.Reflection.PropertyInfo info in myType.GetProperties()) {
-						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToString), true).Length > 0) {
+						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToStringAttribute), true).Length > 0) {
 							result = result + Environment.NewLine + info.Name + ": " + info.GetValue(this, null);
 						}
 					}
@@ -377,10 +377,10 @@ namespace Generated.Gerencia_Mudanca_Grids {
 		
 			public override string ToString() {
 			Type myType = this.GetType();
-			if (myType.GetCustomAttributes(typeof(Attributes::CustomToString), true).Length > 0) {
+			if (myType.GetCustomAttributes(typeof(Attributes::CustomToStringAttribute), true).Length > 0) {
 					string result =  "Type: " + myType.Name;
 					foreach (System.Reflection.PropertyInfo info in myType.GetProperties()) {
-						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToString), true).Length > 0) {
+						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToStringAttribute), true).Length > 0) {
 							result = result + Environment.NewLine + info.Name + ": " + info.GetValue(this, null);
 						}
 					}
@@ -486,10 +486,10 @@ namespace Generated.Gerencia_Mudanca_Grids {
 		
 			public override string ToString() {
 			Type myType = this.GetType();
-			if (myType.GetCustomAttributes(typeof(Attributes::CustomToString), true).Length > 0) {
+			if (myType.GetCustomAttributes(typeof(Attributes::CustomToStringAttribute), true).Length > 0) {
 					string result =  "Type: " + myType.Name;
 					foreach (System.Reflection.PropertyInfo info in myType.GetProperties()) {
-						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToString), true).Length > 0) {
+						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToStringAttribute), true).Length > 0) {
 							result = result + Environment.NewLine + info.Name + ": " + info.GetValue(this, null);
 						}
 					}
@@ -595,10 +595,10 @@ namespace Generated.Gerencia_Mudanca_Grids {
 		
 			public override string ToString() {
 			Type myType = this.GetType();
-			if (myType.GetCustomAttributes(typeof(Attributes::CustomToString), true).Length > 0) {
+			if (myType.GetCustomAttributes(typeof(Attributes::CustomToStringAttribute), true).Length > 0) {
 					string result =  "Type: " + myType.Name;
 					foreach (System.Reflection.PropertyInfo info in myType.GetProperties()) {
-						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToString), true).Length > 0) {
+						if  (info.GetCustomAttributes(typeof(Attributes::IncludeInToStringAttribute), true).Length > 0) {
 							result = result + Environment.NewLine + info.Name + ": " + info.GetValue(this, null);
 						}
 					}
