@@ -42,8 +42,8 @@ namespace LogicBase.Framework.Loader
             // Default Value
             sd = new CommonSecurityDescriptor(false, false, "D:P(A;;GA;;;WD)");
 
-			// The overloaded constructor form we want defines the PipeSecurity object        
-			IpcServerChannel port = new IpcServerChannel(properties, null, sd);
+			// Mono has no constructor form that takes the PipeSecurity object; the properties define the channel
+			IpcServerChannel port = new IpcServerChannel(properties, null);
 			ChannelServices.RegisterChannel(port, false);
 
 			RemotingConfiguration.RegisterWellKnownServiceType(typeof(LoaderBaseClass), typeof(LoaderBaseClass).FullName, WellKnownObjectMode.Singleton);
