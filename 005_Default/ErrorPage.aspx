@@ -1,0 +1,8 @@
+<%@ Page Language="C#" %>
+<html>
+<head><title>Error</title></head>
+<body>
+<h1>Error</h1>
+<pre><%= HttpUtility.HtmlEncode(Convert.ToString(Session["LastError"])) %></pre>
+</body>
+</html>
