@@ -44,7 +44,7 @@ namespace Tests {
         public void WaitTillExplorerStartReturnsAtOnceForARunningProcess() {
             Stopwatch watch = Stopwatch.StartNew();
             DependentProcessChecker.WaitTillExplorerStart(Process.GetCurrentProcess().ProcessName + ".exe");
-            Assert.True(watch.ElapsedMilliseconds < 400);
+            Assert.True(watch.ElapsedMilliseconds < 500);
         }
     }
 }

@@ -30,7 +30,7 @@ namespace System.Management {
     }
 
     public class ManagementObjectSearcher {
-        private static readonly Regex query = new Regex("^select \\* from (Win32_Service|Win32_Process) where Name=\"((?:[^\"\\\\]|\\\\.)*)\"$", RegexOptions.IgnoreCase);
+        private static readonly Regex wql = new Regex("^select \\* from (Win32_Service|Win32_Process) where Name=\"((?:[^\"\\\\]|\\\\.)*)\"$", RegexOptions.IgnoreCase);
         private readonly ObjectQuery theQuery;
 
         public ManagementObjectSearcher(ManagementScope scope, ObjectQuery query) {
@@ -38,7 +38,7 @@ namespace System.Management {
         }
 
         public ManagementObjectCollection Get() {
-            Match match = query.Match(theQuery.QueryString);
+            Match match = wql.Match(theQuery.QueryString);
             if (!match.Success) {
                 throw new ManagementException("Invalid query: " + theQuery.QueryString);
             }
