@@ -3,6 +3,6 @@
 <head><title>Error</title></head>
 <body>
 <h1>Error</h1>
-<pre><%= HttpUtility.HtmlEncode(Convert.ToString(Session["LastError"])) %></pre>
+<pre><%= HttpUtility.HtmlEncode(Convert.ToString(Context.Items["LastError"])) %></pre>
 </body>
 </html>

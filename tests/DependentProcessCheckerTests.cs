@@ -13,10 +13,10 @@ namespace Tests {
             Environment.SetEnvironmentVariable("INIT_SCRIPT_DIRECTORY", scripts);
         }
 
-        // An init script whose service runs once its flag file exists.
-        private string AddService(string name, bool enabled) {
+        // An init script whose service runs once its flag file exists; start makes it, where the service starts.
+        private string AddService(string name, bool enabled, bool starts = true) {
             string script = Path.Combine(scripts, name);
-            File.WriteAllText(script, "#!/bin/sh\ncase \"$1\" in status) test -f \"$0.flag\";; start) touch \"$0.flag\";; esac\n");
+            File.WriteAllText(script, "#!/bin/sh\ncase \"$1\" in status) test -f \"$0.flag\";; start) " + (starts ? "touch \"$0.flag\"" : "false") + ";; esac\n");
             if (enabled) {
                 Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
             }
@@ -31,13 +31,16 @@ namespace Tests {
         }
 
         [Fact]
-        public void WaitForTheseServicesRefusesAMissingOrDisabledService() {
+        public void WaitForTheseServicesRefusesAMissingDisabledOrFailingService() {
             Exception missing = Assert.Throws<Exception>(() => DependentProcessChecker.WaitForTheseServices(new[] { "no-such-service" }));
             Assert.Equal("Could not check dependent processes", missing.Message);
             Assert.Equal("\"no-such-service\" is not installed.", missing.InnerException.Message);
             AddService("disabled-db", false);
             Exception disabled = Assert.Throws<Exception>(() => DependentProcessChecker.WaitForTheseServices(new[] { "disabled-db" }));
             Assert.Contains("is installed but is 'Disabled'", disabled.InnerException.Message);
+            AddService("failing-db", true, false);
+            Exception failing = Assert.Throws<Exception>(() => DependentProcessChecker.WaitForTheseServices(new[] { "failing-db" }));
+            Assert.Equal("Service [failing-db] did not start in 30 seconds.", failing.InnerException.Message);
         }
 
         [Fact]

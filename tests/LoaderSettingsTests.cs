@@ -25,13 +25,14 @@ namespace Tests {
         public void ServerNameIsTheRegistryValueWhenSet() {
             CrossAppDomainDelegate serverName = () => AppDomain.CurrentDomain.SetData("result", LogicBaseServerProcess.ServerName);
             Assert.Equal("LogicBase 2006 Server Extensions", InNewDomain(serverName));
-            Registry.LocalMachine.SetValue(LogicBaseServerProcess.ServerNameRegKey, "Change Server");
-            Registry.LocalMachine.Flush();
+            RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\GarreNia.com\LogicBase Server Extensions");
+            key.SetValue("ServerName", "Change Server");
+            key.Flush();
             try {
                 Assert.Equal("Change Server", InNewDomain(serverName));
             } finally {
-                Registry.LocalMachine.DeleteValue(LogicBaseServerProcess.ServerNameRegKey);
-                Registry.LocalMachine.Flush();
+                key.DeleteValue("ServerName");
+                key.Close();
             }
         }
 

@@ -11,7 +11,7 @@ namespace LogicBase.Framework.Loader
 	{
         private static DateTime firstCall = DateTime.MinValue;
         private static bool cleanupStarted = false;
-		private static Hashtable assemblyMap = new Hashtable();
+		private static Hashtable assemblyMap = Hashtable.Synchronized(new Hashtable());
 		private static readonly string SHARED_DIRECTORY_NAME = "LOGICBASE_SHARED_DIRECTORY";
 
 		public static Assembly AssembyResolve(object sender, ResolveEventArgs args) {
@@ -288,7 +288,7 @@ namespace LogicBase.Framework.Loader
 			string partialAssemblyName = System.IO.Path.GetFileNameWithoutExtension(fileName);
 			Assembly lib = TryLoad(partialAssemblyName);
 
-			return new FileInfo(fileName);
+			return new FileInfo(lib != null ? lib.Location : fileName);
 		}
 
         public static void DoCleanup(string directory)
@@ -353,11 +353,17 @@ namespace LogicBase.Framework.Loader
             System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Public |
                           System.Reflection.BindingFlags.Instance |
                           System.Reflection.BindingFlags.CreateInstance;
-            InDomainClass idc = (InDomainClass)testDomain.CreateInstanceAndUnwrap(Assembly.GetExecutingAssembly().FullName, typeof(AssemblyHandling).Namespace + ".InDomainClass", false, flags, null, new object[] { asmName }, null, null, null);
+            try
+            {
+                InDomainClass idc = (InDomainClass)testDomain.CreateInstanceAndUnwrap(Assembly.GetExecutingAssembly().FullName, typeof(AssemblyHandling).Namespace + ".InDomainClass", false, flags, null, new object[] { asmName }, null, null, null);
 
-            bool result = (idc.AssemblyContainsTypeDerivedFrom("AbstractPluginConfiguration") || idc.AssemblyContainsTypeDerivedFrom("AbstractExchangeConfiguration")) ? true : false;
-            AppDomain.Unload(testDomain);
-            return result;
+                bool result = (idc.AssemblyContainsTypeDerivedFrom("AbstractPluginConfiguration") || idc.AssemblyContainsTypeDerivedFrom("AbstractExchangeConfiguration")) ? true : false;
+                return result;
+            }
+            finally
+            {
+                AppDomain.Unload(testDomain);
+            }
         }
     }
 

@@ -21,6 +21,7 @@ namespace LogicBase.Framework.Loader
 
                 for (int i = 0; i < strServices.Length; i++)
                 {
+                    int tries = 0;
                     while (true)
                     {
                         //This query will search for all services whose name is the one in our params
@@ -75,7 +76,9 @@ namespace LogicBase.Framework.Loader
 
 							    if(theService["State"].ToString().CompareTo("Running") != 0)
 							    {
-								    LogDebug("Service [" + strServices[i] + "] was already running.");
+								    LogDebug("Service [" + strServices[i] + "] is not running yet.");
+								    if (tries++ >= 60)
+									    throw new Exception("Service [" + strServices[i] + "] did not start in 30 seconds.");
 								    System.Threading.Thread.Sleep(500);
 								    notRunning = true;
 								    break;

@@ -17,8 +17,8 @@ namespace LogicBase.Framework.Loader
             Exception exc = ctx.Server.GetLastError();
             Server.ClearError();
 
-            // Pass to the custom error page
-            Session["LastError"] = exc;
+            // Pass to the custom error page, in the request's items: not every request has session state
+            ctx.Items["LastError"] = exc;
             Server.Transfer("ErrorPage.aspx");
         }
 

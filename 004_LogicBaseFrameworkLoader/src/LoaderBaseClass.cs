@@ -39,11 +39,14 @@ namespace LogicBase.Framework.Loader
 
             CommonSecurityDescriptor sd = null;
             
-            // Default Value
-            sd = new CommonSecurityDescriptor(false, false, "D:P(A;;GA;;;WD)");
+            // Default Value: only the owner of the channel (S-1-3-4), the account that runs the server extensions
+            sd = new CommonSecurityDescriptor(false, false, "D:P(A;;GA;;;S-1-3-4)");
 
 			// Mono has no constructor form that takes the PipeSecurity object; the properties define the channel
 			IpcServerChannel port = new IpcServerChannel(properties, null);
+			// Mono opens the channel's socket to every user: keep it to the same account as sd
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+				chmod(System.IO.Path.Combine(System.IO.Path.GetTempPath(), LogicBaseServerExtensionIpcName), 384); // 0600
 			ChannelServices.RegisterChannel(port, false);
 
 			RemotingConfiguration.RegisterWellKnownServiceType(typeof(LoaderBaseClass), typeof(LoaderBaseClass).FullName, WellKnownObjectMode.Singleton);
@@ -58,8 +61,10 @@ namespace LogicBase.Framework.Loader
 				return loader;
 
 			// Be sure the client channels are only created once
-			ChannelServices.RegisterChannel(new IpcChannel(),false); // "ipc"
-			ChannelServices.RegisterChannel(new TcpChannel(), false); // "tcp"
+			if (ChannelServices.GetChannel("ipc") == null)
+				ChannelServices.RegisterChannel(new IpcChannel(),false); // "ipc"
+			if (ChannelServices.GetChannel("tcp") == null)
+				ChannelServices.RegisterChannel(new TcpChannel(), false); // "tcp"
 
 			if (runningInServer)
 			{
@@ -122,5 +127,8 @@ namespace LogicBase.Framework.Loader
 			// Backward compatibility
 			return InitializeLoaderFast();
 		}
+
+		[System.Runtime.InteropServices.DllImport("libc")]
+		private static extern int chmod(string path, int mode);
 	}
 }

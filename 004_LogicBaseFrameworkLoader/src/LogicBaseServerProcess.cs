@@ -23,7 +23,8 @@ namespace LogicBase.Framework.Loader
             {
                 if (string.IsNullOrEmpty(serverName))
                 {
-                    serverName = (string)Registry.LocalMachine.GetValue(ServerNameRegKey, "LogicBase 2006 Server Extensions");
+                    int keyEnd = ServerNameRegKey.LastIndexOf('\\');
+                    serverName = (string)(Registry.GetValue(Registry.LocalMachine.Name + "\\" + ServerNameRegKey.Substring(0, keyEnd), ServerNameRegKey.Substring(keyEnd + 1), null) ?? "LogicBase 2006 Server Extensions");
                 }
                 return serverName;
             }
