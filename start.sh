@@ -11,9 +11,9 @@ rm -rf "$dir"
 mkdir -p "$dir/Server" "$dir/Shared/logicbaselib" "$dir/Web/bin"
 cp stubs/ServerExtensions/bin/Debug/net48/* "$dir/Server/"
 cp stubs/LogicBase.Core/bin/Debug/net48/LogicBase.Core.dll "$dir/Shared/logicbaselib/"
-cp 005_Default/*.asmx 005_Default/*.aspx 005_Default/Global.asax 005_Default/web.config 005_Default/*.Workflow "$dir/Web/"
+cp Default/*.asmx Default/*.aspx Default/Global.asax Default/web.config Default/*.Workflow "$dir/Web/"
 # The project's own assemblies; LogicBase.Core comes from the shared folder, through the loader.
-cp 00[1-3]*/bin/Debug/net48/Generated.*.dll 004*/bin/Debug/net48/*.dll 005_Default/bin/Debug/net48/Default.dll "$dir/Web/bin/"
+cp Generated.*/bin/Debug/net48/Generated.*.dll LogicBase.Framework.Loader/bin/Debug/net48/*.dll Default/bin/Debug/net48/Default.dll "$dir/Web/bin/"
 cat > "$dir/nginx.conf" <<CONF
 daemon off;
 pid $dir/nginx.pid;

@@ -61,7 +61,7 @@ namespace Tests {
             string web = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(Path.Combine(web, "bin"));
             foreach (string page in new[] { "Global.asax", "ErrorPage.aspx", "web.config" }) {
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../005_Default", page), Path.Combine(web, page));
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../Default", page), Path.Combine(web, page));
             }
             foreach (string assembly in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll")) {
                 File.Copy(assembly, Path.Combine(web, "bin", Path.GetFileName(assembly)));
