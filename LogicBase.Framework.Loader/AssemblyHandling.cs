@@ -81,7 +81,7 @@ namespace LogicBase.Framework.Loader
 
 			string fname =  assembyName.ToLower().EndsWith(".dll") ? assembyName : assembyName + ".dll";
 
-			Assembly l = null;
+			Assembly lib = null;
 
 			if(null == System.AppDomain.CurrentDomain.BaseDirectory)
 				throw new Exception("application base directory is not found") ;
@@ -99,23 +99,23 @@ namespace LogicBase.Framework.Loader
 
 			try 
 			{
-				l = TryFileLoad(Path.Combine(sharedDirectoryBase, fname));
-				if (l != null) return l;
+				lib = TryFileLoad(Path.Combine(sharedDirectoryBase, fname));
+				if (lib != null) return lib;
 
-				l = TryFileLoad(Path.Combine(Path.Combine(sharedDirectoryBase, "lib"), fname));
-				if (l != null) return l;
+				lib = TryFileLoad(Path.Combine(Path.Combine(sharedDirectoryBase, "lib"), fname));
+				if (lib != null) return lib;
 
-				l = TryFileLoad(Path.Combine(Path.Combine(sharedDirectoryBase, "logicbaselib"), fname));
-				if (l != null) return l;
+				lib = TryFileLoad(Path.Combine(Path.Combine(sharedDirectoryBase, "logicbaselib"), fname));
+				if (lib != null) return lib;
 
-				l = TryFileLoad(Path.Combine(Path.Combine(sharedDirectoryBase, "libweb"), fname));
-				if (l != null) return l;
+				lib = TryFileLoad(Path.Combine(Path.Combine(sharedDirectoryBase, "libweb"), fname));
+				if (lib != null) return lib;
 
-				l = TryFileLoad(Path.Combine(Path.Combine(sharedDirectoryBase, "components"), fname));
-				if (l != null) return l;
+				lib = TryFileLoad(Path.Combine(Path.Combine(sharedDirectoryBase, "components"), fname));
+				if (lib != null) return lib;
 
-				l = TryFileLoad(Path.Combine(Path.Combine(sharedDirectoryBase, "customlib"), fname));
-				if (l != null) return l;
+				lib = TryFileLoad(Path.Combine(Path.Combine(sharedDirectoryBase, "customlib"), fname));
+				if (lib != null) return lib;
 
                 if (!cleanupStarted && firstCall.AddSeconds(60) < DateTime.Now)
                 {
@@ -357,8 +357,7 @@ namespace LogicBase.Framework.Loader
             {
                 InDomainClass idc = (InDomainClass)testDomain.CreateInstanceAndUnwrap(Assembly.GetExecutingAssembly().FullName, typeof(AssemblyHandling).Namespace + ".InDomainClass", false, flags, null, new object[] { asmName }, null, null, null);
 
-                bool result = (idc.AssemblyContainsTypeDerivedFrom("AbstractPluginConfiguration") || idc.AssemblyContainsTypeDerivedFrom("AbstractExchangeConfiguration")) ? true : false;
-                return result;
+                return idc.AssemblyContainsTypeDerivedFrom("AbstractPluginConfiguration") || idc.AssemblyContainsTypeDerivedFrom("AbstractExchangeConfiguration");
             }
             finally
             {
