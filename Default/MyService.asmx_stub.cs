@@ -44,7 +44,7 @@ namespace Default {
             WorkflowExecutionEngine _engine = WorkflowExecutionEngine.GetEngine();
             // Meant to be called periodically by a scheduler; timeouts and escalations are only
             // processed when this runs.
-            return WorkflowExecutionEngine.GetEngine().ProcessTimeoutsAndEscalations();
+            return _engine.ProcessTimeoutsAndEscalations();
         }
         
         [WebMethod()]
