@@ -6,7 +6,7 @@ namespace LogicBase.Framework.Loader
 
     public class  DependentProcessChecker 
 	{   
-		//param\n\t [ServciesName]\n\t\t 'Service1#Service2#...'\n\t
+		// param [ServicesName]: 'Service1#Service2#...'
 		public static void StartServices(string[] strServices)
         {
 			LogDebug("Checking for these services by name: " + strServices.ToString());
@@ -117,7 +117,7 @@ namespace LogicBase.Framework.Loader
 		}
 
 
-		//param\n\t [processName]\n\t\t 'process Name'\n\t
+		// param [processName]: 'process Name'
         public static void WaitTillExplorerStart(String strShellName)
         {
 			LogDebug("Waiting until Explorer has started fully..");
@@ -144,10 +144,10 @@ namespace LogicBase.Framework.Loader
                     System.Management.ManagementObjectSearcher(theScope, theQuery);
 
 
-                    ManagementObjectCollection theServiceCollection = theSearcher.Get();
+                    ManagementObjectCollection theProcessCollection = theSearcher.Get();
                     //if collection count == 0 then the process is not running
 
-                    if (theServiceCollection.Count == 0)
+                    if (theProcessCollection.Count == 0)
                     {
                         LogDebug("\"" + strShellName + "\" is not running.");
 						Thread.Sleep(500);
@@ -172,7 +172,7 @@ namespace LogicBase.Framework.Loader
         }
 
 
-		//params\n\t [ServicesName]\n\t\t 'Service1#Service2#...'
+		// params [ServicesName]: 'Service1#Service2#...'
         public static void WaitForTheseServices(string[] servicesToCheck)
         {
 			if (servicesToCheck == null || servicesToCheck.Length == 0)
